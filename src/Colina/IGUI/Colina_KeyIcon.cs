@@ -42,13 +42,6 @@ namespace Colina.IGUI
         // Update is called once per frame
         void Update()
         {
-            // A disabled image stops all updates, so an icon hidden by HideIfJoy or HideIfKeyboard
-            // is never shown again by this script.
-            if (!_image.enabled)
-            {
-                return;
-            }
-
             if (Colina_SystemManager.Instance == null)
             {
                 return;

@@ -329,11 +329,10 @@ namespace Colina.Menu
             General.GetChild(0).gameObject.SetActive(true);
             Video.GetChild(0).gameObject.SetActive(true);
             Graphics.GetChild(0).gameObject.SetActive(true);
-            // Controls is switched off here while the other titles are turned on. SCVideo is not
-            // touched by this method.
-            Controls.GetChild(0).gameObject.SetActive(false);
+            Controls.GetChild(0).gameObject.SetActive(true);
 
             SCGeneral.gameObject.SetActive(true);
+            SCVideo.gameObject.SetActive(true);
             SCGraphics.gameObject.SetActive(true);
             SCControls.gameObject.SetActive(true);
         }
