@@ -242,11 +242,11 @@ namespace Example
         }
 
         /// <summary>
-        /// Puts one shot clip per camera name on a track, builds the graph and runs the track's mixer.
+        /// Puts one shot clip per camera name on the scene's track, builds the graph and runs the track's mixer.
         /// </summary>
         private static string Timeline(string[] cameras)
         {
-            var track = ScriptableObject.CreateInstance<CinemachineTrack>();
+            CinemachineTrack track = Scene.Track;
             var graph = PlayableGraph.Create();
             graph.SetResolver(Scene.Director);
             foreach (string cam in cameras)
@@ -259,7 +259,7 @@ namespace Example
                     Scene.Director.SetReferenceValue(shot.VirtualCamera.exposedName, go.GetComponent<CinemachineVirtualCameraBase>());
                 }
             }
-            var mixer = (ScriptPlayable<CinemachineMixer>)track.CreateTrackMixer(graph, Scene.Director.gameObject, cameras.Length);
+            var mixer = (ScriptPlayable<CinemachineMixer>)track.CreateTrackMixer(graph, Scene.Director.gameObject, track.GetClips().Count());
             var sb = new StringBuilder("clips:");
             foreach (var clip in track.GetClips())
             {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Cinemachine;
+using Cinemachine.Timeline;
 using Colina;
 using Colina.AI;
 using Colina.IGUI;
@@ -31,6 +32,8 @@ namespace Example
         private static readonly Dictionary<string, GameObject> s_objects = new Dictionary<string, GameObject>();
 
         public static PlayableDirector Director { get; private set; }
+
+        public static CinemachineTrack Track { get; private set; }
 
         /// <summary>
         /// Empties the engine and loads the scene, with A_Menu as the active scene.
@@ -372,6 +375,7 @@ namespace Example
         private static void BuildTimeline()
         {
             Director = Make("Timeline", null, typeof(PlayableDirector)).GetComponent<PlayableDirector>();
+            Track = ScriptableObject.CreateInstance<CinemachineTrack>();
             Make("MainCamera", null, typeof(CinemachineBrain));
             foreach (string cam in new[] { "CamA", "CamB", "CamC" })
             {

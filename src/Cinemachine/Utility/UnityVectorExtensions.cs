@@ -29,9 +29,9 @@ namespace Cinemachine.Utility
         /// </summary>
         public static float SignedAngle(this Vector3 from, Vector3 to, Vector3 refNormal)
         {
-            float cos = Mathf.Clamp(Vector3.Dot(from.normalized, to.normalized), -1f, 1f);
-            float angle = Mathf.Acos(cos) * Mathf.Rad2Deg;
-            return Vector3.Dot(Vector3.Cross(from, to), refNormal) > 0 ? angle : -angle;
+            Vector3 cross = Vector3.Cross(from, to);
+            float angle = Mathf.Atan2(cross.magnitude, Vector3.Dot(from, to)) * Mathf.Rad2Deg;
+            return Vector3.Dot(cross, refNormal) > 0 ? angle : -angle;
         }
     }
 }
