@@ -138,15 +138,19 @@ namespace Tests
             Assert.Null(Usage);
         }
 
-        /// <summary>Job 7: a disc the profile can't give gives the can't-use message.</summary>
+        /// <summary>Job 7: a disc the profile can't give is taken back out of the puzzle, with the can't-use message
+        /// (seen where the full painting wall ends the use before the generic try).</summary>
         [Fact]
-        public void DiscNotHeldCantBeUsed()
+        public void DiscNotHeldIsRolledBack()
         {
-            Start("{\"CollectedObjects\":[8,9],\"InventoryObjects\":[8]}");
+            Start("{\"CollectedObjects\":[8,9,17],\"InventoryObjects\":[8,17]}");
+            Run("touch Player PaintingFrame");
+            Use("FlowerPainting1");
             Run("touch Player LightDiscPuzzle");
             Use("LightDisc2");
             Assert.Equal(CantUse, Usage);
             Assert.True(Open);
+            Assert.Empty(Get<Colina_Puzzle>("LightDiscPuzzle").PlacedObjects);
         }
 
         /// <summary>Job 7: a painting goes on the empty wall; a second one is blocked.</summary>

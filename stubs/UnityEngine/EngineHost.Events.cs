@@ -2,39 +2,40 @@
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 
-namespace UnityEngine;
-
-public static partial class EngineHost
+namespace UnityEngine
 {
-    public static void Click(GameObject go, PointerEventData.InputButton button)
+    public static partial class EngineHost
     {
-        PointerEventData data = new PointerEventData(EventSystem.current) { button = button };
-        EventSystem.Send<IPointerClickHandler>(go, h => h.OnPointerClick(data));
-    }
+        public static void Click(GameObject go, PointerEventData.InputButton button)
+        {
+            PointerEventData data = new PointerEventData(EventSystem.current) { button = button };
+            EventSystem.Send<IPointerClickHandler>(go, h => h.OnPointerClick(data));
+        }
 
-    public static void Submit(GameObject go)
-    {
-        BaseEventData data = new BaseEventData(EventSystem.current);
-        EventSystem.Send<ISubmitHandler>(go, h => h.OnSubmit(data));
-    }
+        public static void Submit(GameObject go)
+        {
+            BaseEventData data = new BaseEventData(EventSystem.current);
+            EventSystem.Send<ISubmitHandler>(go, h => h.OnSubmit(data));
+        }
 
-    public static void PointerEnter(GameObject go)
-    {
-        PointerEventData data = new PointerEventData(EventSystem.current);
-        EventSystem.Send<IPointerEnterHandler>(go, h => h.OnPointerEnter(data));
-    }
+        public static void PointerEnter(GameObject go)
+        {
+            PointerEventData data = new PointerEventData(EventSystem.current);
+            EventSystem.Send<IPointerEnterHandler>(go, h => h.OnPointerEnter(data));
+        }
 
-    public static void PointerExit(GameObject go)
-    {
-        PointerEventData data = new PointerEventData(EventSystem.current);
-        EventSystem.Send<IPointerExitHandler>(go, h => h.OnPointerExit(data));
-    }
+        public static void PointerExit(GameObject go)
+        {
+            PointerEventData data = new PointerEventData(EventSystem.current);
+            EventSystem.Send<IPointerExitHandler>(go, h => h.OnPointerExit(data));
+        }
 
-    static partial void ResetExtras()
-    {
-        EventSystem.current = null;
-        SceneManager.Clear();
-        Rewired.ReInput.Clear();
-        AkSoundEngine.Clear();
+        static partial void ResetExtras()
+        {
+            EventSystem.current = null;
+            SceneManager.Clear();
+            Rewired.ReInput.Clear();
+            AkSoundEngine.Clear();
+        }
     }
 }

@@ -1,113 +1,114 @@
 // Stand-in for the Unity engine: the UI event system, event data and handler interfaces. Not Unity's code.
 using System;
 
-namespace UnityEngine.EventSystems;
-
-public interface IEventSystemHandler
+namespace UnityEngine.EventSystems
 {
-}
-
-public interface ISelectHandler : IEventSystemHandler
-{
-    void OnSelect(BaseEventData eventData);
-}
-
-public interface IDeselectHandler : IEventSystemHandler
-{
-    void OnDeselect(BaseEventData eventData);
-}
-
-public interface ISubmitHandler : IEventSystemHandler
-{
-    void OnSubmit(BaseEventData eventData);
-}
-
-public interface IPointerEnterHandler : IEventSystemHandler
-{
-    void OnPointerEnter(PointerEventData eventData);
-}
-
-public interface IPointerExitHandler : IEventSystemHandler
-{
-    void OnPointerExit(PointerEventData eventData);
-}
-
-public interface IPointerClickHandler : IEventSystemHandler
-{
-    void OnPointerClick(PointerEventData eventData);
-}
-
-/// <summary>Data of a UI event.</summary>
-public class BaseEventData
-{
-    public BaseEventData(EventSystem eventSystem)
-    {
-    }
-}
-
-/// <summary>Data of a pointer event.</summary>
-public class PointerEventData : BaseEventData
-{
-    public enum InputButton { Left, Right, Middle }
-
-    public PointerEventData(EventSystem eventSystem) : base(eventSystem)
+    public interface IEventSystemHandler
     {
     }
 
-    public InputButton button { get; set; }
-}
-
-/// <summary>Keeps the selected UI object; the enabled one is current.</summary>
-public class EventSystem : MonoBehaviour
-{
-    public static EventSystem current { get; set; }
-
-    public GameObject currentSelectedGameObject { get; private set; }
-
-    private void OnEnable() => current = this;
-
-    private void OnDisable()
+    public interface ISelectHandler : IEventSystemHandler
     {
-        if (current == this)
+        void OnSelect(BaseEventData eventData);
+    }
+
+    public interface IDeselectHandler : IEventSystemHandler
+    {
+        void OnDeselect(BaseEventData eventData);
+    }
+
+    public interface ISubmitHandler : IEventSystemHandler
+    {
+        void OnSubmit(BaseEventData eventData);
+    }
+
+    public interface IPointerEnterHandler : IEventSystemHandler
+    {
+        void OnPointerEnter(PointerEventData eventData);
+    }
+
+    public interface IPointerExitHandler : IEventSystemHandler
+    {
+        void OnPointerExit(PointerEventData eventData);
+    }
+
+    public interface IPointerClickHandler : IEventSystemHandler
+    {
+        void OnPointerClick(PointerEventData eventData);
+    }
+
+    /// <summary>Data of a UI event.</summary>
+    public class BaseEventData
+    {
+        public BaseEventData(EventSystem eventSystem)
         {
-            current = null;
         }
     }
 
-    /// <summary>Selects an object (null clears); OnDeselect goes to the old one, then OnSelect to the new.</summary>
-    public void SetSelectedGameObject(GameObject selected)
+    /// <summary>Data of a pointer event.</summary>
+    public class PointerEventData : BaseEventData
     {
-        GameObject old = currentSelectedGameObject;
-        if (ReferenceEquals(old, selected))
+        public enum InputButton { Left, Right, Middle }
+
+        public PointerEventData(EventSystem eventSystem) : base(eventSystem)
         {
-            return;
         }
-        currentSelectedGameObject = selected;
-        BaseEventData data = new BaseEventData(this);
-        Send<IDeselectHandler>(old, h => h.OnDeselect(data));
-        Send<ISelectHandler>(selected, h => h.OnSelect(data));
+
+        public InputButton button { get; set; }
     }
 
-    /// <summary>Calls each active and enabled T on go; exceptions are printed as the engine prints them.</summary>
-    internal static void Send<T>(GameObject go, Action<T> call) where T : class
+    /// <summary>Keeps the selected UI object; the enabled one is current.</summary>
+    public class EventSystem : MonoBehaviour
     {
-        if (go == null)
+        public static EventSystem current { get; set; }
+
+        public GameObject currentSelectedGameObject { get; private set; }
+
+        private void OnEnable() => current = this;
+
+        private void OnDisable()
         {
-            return;
-        }
-        foreach (T handler in go.GetComponents<T>())
-        {
-            try
+            if (current == this)
             {
-                if (handler is Behaviour b && b.isActiveAndEnabled)
-                {
-                    call(handler);
-                }
+                current = null;
             }
-            catch (Exception e)
+        }
+
+        /// <summary>Selects an object (null clears); OnDeselect goes to the old one, then OnSelect to the new.</summary>
+        public void SetSelectedGameObject(GameObject selected)
+        {
+            GameObject old = currentSelectedGameObject;
+            if (ReferenceEquals(old, selected))
             {
-                Console.WriteLine("Exception: " + e.GetType().FullName + ": " + e.Message);
-                Console.WriteLine(e.StackTrace?.Split('\n')[0].TrimEnd());
+                return;
+            }
+            currentSelectedGameObject = selected;
+            BaseEventData data = new BaseEventData(this);
+            Send<IDeselectHandler>(old, h => h.OnDeselect(data));
+            Send<ISelectHandler>(selected, h => h.OnSelect(data));
+        }
+
+        /// <summary>Calls each active and enabled T on go; exceptions are printed as the engine prints them.</summary>
+        internal static void Send<T>(GameObject go, Action<T> call) where T : class
+        {
+            if (go == null)
+            {
+                return;
+            }
+            foreach (T handler in go.GetComponents<T>())
+            {
+                try
+                {
+                    if (handler is Behaviour b && b.isActiveAndEnabled)
+                    {
+                        call(handler);
+                    }
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine("Exception: " + e.GetType().FullName + ": " + e.Message);
+                    Console.WriteLine(e.StackTrace?.Split('\n')[0].TrimEnd());
+                }
             }
         }
     }
