@@ -209,11 +209,12 @@ namespace Tests
         [Fact]
         public void KeyBindingOpensTheMapperAndReturnsToControls()
         {
-            Open();
+            Open("{\"SubtitleLanguage\":3}");
             Run("key Q");
             Run("click KeyBindingButton");
             var mapper = Get<ControlMapper>("ControlMapper");
             Assert.True(mapper.isOpen);
+            Assert.Equal("Sí No", Colina_GameOptions.Instance.RewLanguageData.Yes + " " + Colina_GameOptions.Instance.RewLanguageData.No);
             Assert.Equal("-------C", PagesAndTitles());
             Run("key E");
             Run("key Escape");
