@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: host calls sending UI events to every active and enabled handler on an object, and the reset of the UI, input and sound stand-ins. Not Unity's code.
+// Stand-in for the Unity engine: EngineHost's own host calls (not a Unity class) sending UI events to every active and enabled handler on an object. Not Unity's code.
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 

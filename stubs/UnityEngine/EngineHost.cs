@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: the host driver (scene load, frame loop, triggers, reset) and message dispatch. Not Unity's code.
+// Stand-in for the Unity engine: EngineHost, the stand-in's own host driver (Unity has no such class): scene load, frame loop, triggers, reset, message dispatch. Not Unity's code.
 using System;
 using System.Collections;
 using System.Collections.Generic;
