@@ -106,8 +106,7 @@ namespace UnityEngine.EventSystems
                 }
                 catch (Exception e)
                 {
-                    Console.WriteLine("Exception: " + e.GetType().FullName + ": " + e.Message);
-                    Console.WriteLine(e.StackTrace?.Split('\n')[0].TrimEnd());
+                    EngineHost.LogException(e);
                 }
             }
         }
