@@ -26,7 +26,7 @@ namespace Colina.IGUI
 
         void Update()
         {
-            // A shown message owns the input, and so does the frame in which it closed.
+            // A shown message or page owns the input.
             if (Colina_SystemStates.Instance.CurrentState != Colina_SystemStates.GameState.Playing
                 || (Colina_Message.Instance != null && Colina_Message.Instance.Busy)
                 || !rw_Player.GetButtonDown("INVENTORY"))

@@ -21,12 +21,9 @@ namespace Colina.IGUI
 
         private Rewired.Player rw_Player;
         private bool fromInventory;
-        private int shownFrame = -1, closedFrame = -1;
 
-        /// <summary>True while a panel is shown, and in the frame it closed.</summary>
-        internal bool Busy => isShown || closedFrame == Time.frameCount;
-
-        bool isShown => MessagePanel.activeSelf || PagePanel.activeSelf;
+        /// <summary>True while a panel is shown.</summary>
+        internal bool Busy => MessagePanel.activeSelf || PagePanel.activeSelf;
 
         void Awake() => Instance = this;
 
@@ -34,12 +31,10 @@ namespace Colina.IGUI
 
         void Update()
         {
-            // The frame that opened a panel can't close it.
-            if (!isShown || shownFrame == Time.frameCount || !rw_Player.GetButtonDown("UI-CANCEL")) { return; }
+            if (!Busy || !rw_Player.GetButtonDown("UI-CANCEL")) { return; }
 
             MessagePanel.SetActive(false);
             PagePanel.SetActive(false);
-            closedFrame = Time.frameCount;
             Colina_UI3DItem.Instance.Clear();
             Colina_SystemStates.Instance.SetState(Colina_SystemStates.GameState.Playing);
             if (fromInventory)
@@ -68,7 +63,6 @@ namespace Colina.IGUI
         void show(GameObject panel, bool fromInv)
         {
             fromInventory = fromInv;
-            shownFrame = Time.frameCount;
             panel.SetActive(true);
         }
     }
