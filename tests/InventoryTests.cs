@@ -59,6 +59,7 @@ namespace Tests
         public void RefreshShowsWhatIsHeld()
         {
             Start("{\"CollectedPages\":[1],\"CollectedObjects\":[0,2,3,4],\"InventoryObjects\":[0,2,2,2,3,5]}");
+            Colina_SystemManager.Instance.LanguageDefinition.IPages.Pages.RemoveAll(p => p.Id == "1");
             Run("key I");
             Shown(true, "HealthString", "Battery", "Diningroomkey", "Page1");
             Shown(false, "ArtRoomKey", "BasementKey", "KitchenKey", "Page2");
@@ -183,6 +184,11 @@ namespace Tests
             Assert.Equal(new[] { true, true, false }, new[] { 1, 2, 3 }.Select(i => Find("BatteryModel" + i).activeSelf));
             Assert.Empty(Profile.InventoryObjects);
             Assert.False(Open);
+            Start("{\"CollectedObjects\":[1],\"InventoryObjects\":[]}");
+            Run("touch Player Charger");
+            Use("BatteryCharger");
+            Assert.False(Get<Colina_Charger>("Charger").IsChargerOnTheJack);
+            Assert.Equal(CantUse, Usage);
         }
 
         /// <summary>Job 8: inspect shows the copy and title in ShowItem; a page shows its content; closing returns to the slot.</summary>

@@ -121,7 +121,9 @@ namespace Tests
                 {
                     string[] before = Fields();
                     Run("click Option" + row[0]);
-                    fields.Add(Assert.Single(Fields().Except(before)).Split('=')[0]);
+                    string field = Assert.Single(Fields().Except(before)).Split('=')[0];
+                    Assert.True(field == row[0] || row[0] != "ChromaticAberration" && row[0] != "Bloom", row[0] + " writes " + field);
+                    fields.Add(field);
                     Assert.Equal(word, Txt("Value" + row[0]));
                 }
             }

@@ -44,9 +44,7 @@ namespace Colina.IGUI
         {
             if (Colina_SystemManager.Instance != null && Colina_SystemManager.Instance.LanguageDefinition.IPages != null && Colina_SystemManager.Instance.LanguageDefinition.IPages.Pages != null)
             {
-                // Single throws if no page, or more than one, has this id, so the null check below
-                // never catches a missing page.
-                Colina_Text pageText = Colina_SystemManager.Instance.LanguageDefinition.IPages.Pages.Where(item => item.Id == PageId.ToString()).Single();
+                Colina_Text pageText = Colina_SystemManager.Instance.LanguageDefinition.IPages.Pages.Where(item => item.Id == PageId.ToString()).FirstOrDefault();
                 if (pageText != null)
                 {
                     _pageTitle = pageText.Title;
@@ -353,11 +351,8 @@ namespace Colina.IGUI
                 //Charger
                 if (ObjId == Colina_Object.Id.BatteryCharger)
                 {
-                    // The charger is consumed first, then placed; PutCharger runs even if
-                    // useObject fails.
-                    if (Colina_PlayerControl.Instance.PStates.CanInteractWithCharger && Colina_ProfileManager.Instance.CollectedObject(ObjId))
+                    if (Colina_PlayerControl.Instance.PStates.CanInteractWithCharger && Colina_ProfileManager.Instance.CollectedObject(ObjId) && useObject())
                     {
-                        useObject();
                         Colina_Charger.Instance.PutCharger(true);
                         succes = true;
                     }

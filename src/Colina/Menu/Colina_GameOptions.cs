@@ -1277,8 +1277,7 @@ namespace Colina.Menu
         string discoverCH()
         {
             string retVal = string.Empty;
-            // This reads and writes the profile's Bloom flag, not a separate field.
-            if (Colina_ProfileManager.Instance.CurrentProfileCfg.Bloom == true)
+            if (Colina_ProfileManager.Instance.CurrentProfileCfg.ChromaticAberration == true)
             {
                 retVal = Colina_SystemManager.Instance.LanguageDefinition.Game_Options.On;
             }
@@ -1294,13 +1293,13 @@ namespace Colina.Menu
         {
             string retVal = string.Empty;
 
-            if (Colina_ProfileManager.Instance.CurrentProfileCfg.Bloom == true)
+            if (Colina_ProfileManager.Instance.CurrentProfileCfg.ChromaticAberration == true)
             {
-                Colina_ProfileManager.Instance.CurrentProfileCfg.Bloom = false;
+                Colina_ProfileManager.Instance.CurrentProfileCfg.ChromaticAberration = false;
             }
             else
             {
-                Colina_ProfileManager.Instance.CurrentProfileCfg.Bloom = true;
+                Colina_ProfileManager.Instance.CurrentProfileCfg.ChromaticAberration = true;
             }
 
             retVal = discoverCH();
@@ -1661,8 +1660,7 @@ namespace Colina.Menu
         string discoverBloom()
         {
             string retVal = string.Empty;
-            // This reads and writes the profile's Fog flag.
-            if (Colina_ProfileManager.Instance.CurrentProfileCfg.Fog == true)
+            if (Colina_ProfileManager.Instance.CurrentProfileCfg.Bloom == true)
             {
                 retVal = Colina_SystemManager.Instance.LanguageDefinition.Game_Options.On;
             }
@@ -1677,13 +1675,13 @@ namespace Colina.Menu
         public string BloomForward()
         {
             string retVal = string.Empty;
-            if (Colina_ProfileManager.Instance.CurrentProfileCfg.Fog == true)
+            if (Colina_ProfileManager.Instance.CurrentProfileCfg.Bloom == true)
             {
-                Colina_ProfileManager.Instance.CurrentProfileCfg.Fog = false;
+                Colina_ProfileManager.Instance.CurrentProfileCfg.Bloom = false;
             }
             else
             {
-                Colina_ProfileManager.Instance.CurrentProfileCfg.Fog = true;
+                Colina_ProfileManager.Instance.CurrentProfileCfg.Bloom = true;
             }
 
             retVal = discoverBloom();

@@ -64,7 +64,7 @@ namespace Colina.System
         public Colina_SystemManager.Language SubtitleLanguage = Colina_SystemManager.Language.EN,
             VoiceLanguage = Colina_SystemManager.Language.EN;
         public bool ShowSubtitle = true, FullScreen = true, Reflections = true, AmbientOcclusion = true, MotionBlur = true,
-            Shadows = true, Bloom = true, Fog = true, DepthOfField = true, NoiseAndGrain = true, VSync = true,
+            Shadows = true, Bloom = true, ChromaticAberration = true, DepthOfField = true, NoiseAndGrain = true, VSync = true,
             VolumetricLight = true, HDR = true, InvertCameraX, InvertCameraY;
         public float Brightness = 3f, DialogueVolume = 80f, MusicVolume = 80f, SFXVolume = 80f, CameraXSensitivity = 1f,
             CameraYSensitivity = 1f;
