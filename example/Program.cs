@@ -189,6 +189,8 @@ namespace Example
                     return "RGBA(" + F2(c.r) + ", " + F2(c.g) + ", " + F2(c.b) + ", " + F2(c.a) + ")";
                 case float f:
                     return F2(f);
+                case Sprite s:
+                    return s.name;
                 default:
                     return Convert.ToString(value, CultureInfo.InvariantCulture);
             }
@@ -196,7 +198,7 @@ namespace Example
 
         private static bool Plain(Type t)
         {
-            return t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(Vector2) || t == typeof(Vector3) || t == typeof(Vector4) || t == typeof(Color);
+            return t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(Vector2) || t == typeof(Vector3) || t == typeof(Vector4) || t == typeof(Color) || t == typeof(Sprite);
         }
 
         /// <summary>

@@ -346,9 +346,8 @@ namespace Example
         private static ScrollRect MakePage(string name, Transform menu)
         {
             GameObject page = Make(name, menu, typeof(ScrollRect));
-            page.GetComponent<RectTransform>().sizeDelta = new Vector2(800, 400);
+            page.GetComponent<RectTransform>().sizeDelta = new Vector2(800, 240);
             var content = Make(name + "Content", page.transform, typeof(RectTransform)).GetComponent<RectTransform>();
-            content.sizeDelta = new Vector2(800, 900);
             page.GetComponent<ScrollRect>().content = content;
             page.SetActive(false);
             return page.GetComponent<ScrollRect>();
@@ -360,7 +359,9 @@ namespace Example
             GameObject row = Make(name, content, components);
             var rect = row.GetComponent<RectTransform>();
             rect.sizeDelta = new Vector2(800, 60);
-            rect.localPosition = new Vector3(0, 420 - 60 * (content.childCount - 1), 0);
+            // A vertical list with its pivot at the top: 26 px of padding above and below, 60 px rows.
+            rect.localPosition = new Vector3(0, -(26 + 30 + 60 * (content.childCount - 1)), 0);
+            page.content.sizeDelta = new Vector2(800, 52 + 60 * content.childCount);
             return row;
         }
 

@@ -77,11 +77,15 @@ namespace Tests
             Assert.Equal(3, Returns);
         }
 
-        /// <summary>Next and previous wrap, the texture option shows only in A_Menu, EnableAllPages shows all.</summary>
+        /// <summary>A page opens at its top and scrolls to its last row; next and previous wrap, the texture option shows only in A_Menu, EnableAllPages shows all.</summary>
         [Fact]
         public void PagesWrapAndEnableAllPagesShowsThemAll()
         {
             Open();
+            Assert.Equal(1, Get<ScrollRect>("PageGeneral").normalizedPosition.y);
+            Run("select SliderSFXVolume");
+            Run("frames 60");
+            Assert.Equal(0, Get<ScrollRect>("PageGeneral").normalizedPosition.y);
             Run("scene B_Level");
             Run("key Q");
             Assert.Equal("---C---C", PagesAndTitles());

@@ -93,17 +93,43 @@ namespace UnityEngine.UI
         }
     }
 
+    /// <summary>A slider's value and onValueChanged, which a scroll view follows (in Unity the two controls are separate).</summary>
     [RequireComponent(typeof(RectTransform))]
-    public class Scrollbar : Selectable
+    public class Scrollbar : Slider
     {
-        public float value { get; set; }
     }
 
+    /// <summary>A clamped scroll view: normalizedPosition stays within 0..1, and its y follows the vertical scrollbar's value.</summary>
     [RequireComponent(typeof(RectTransform))]
     public class ScrollRect : MonoBehaviour
     {
+        private Scrollbar m_VerticalScrollbar;
+        private Vector2 m_NormalizedPosition;
         public RectTransform content { get; set; }
-        public Scrollbar verticalScrollbar { get; set; }
-        public Vector2 normalizedPosition { get; set; }
+
+        public Scrollbar verticalScrollbar
+        {
+            get => m_VerticalScrollbar;
+            set
+            {
+                if (m_VerticalScrollbar != value)
+                {
+                    m_VerticalScrollbar = value;
+                    value?.onValueChanged.AddListener(y =>
+                    {
+                        if (m_VerticalScrollbar == value)
+                        {
+                            normalizedPosition = new Vector2(normalizedPosition.x, y);
+                        }
+                    });
+                }
+            }
+        }
+
+        public Vector2 normalizedPosition
+        {
+            get => m_NormalizedPosition;
+            set => m_NormalizedPosition = new Vector2(Mathf.Clamp01(value.x), Mathf.Clamp01(value.y));
+        }
     }
 }
