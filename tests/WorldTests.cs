@@ -87,12 +87,13 @@ namespace Tests
             Assert.True(icon.KeyboardText.enabled);
         }
 
-        /// <summary>Issue 8: HideIfJoy and HideIfKeyboard icons hide on their device and show again on the other.</summary>
+        /// <summary>Issue 8: HideIfJoy and HideIfKeyboard icons hide on their device, from the first frame, and show again on the other.</summary>
         [Fact]
         public void HiddenKeyIconsShowAgain()
         {
             Start();
             Image amulet = Get<Image>("KeyIconAmulet"), move = Get<Image>("KeyIconMoveLeft");
+            Assert.False(move.enabled || Get<Text>("KeyIconMoveLeftText").enabled);
             Run("joy X");
             Assert.False(amulet.enabled);
             Assert.True(move.enabled);

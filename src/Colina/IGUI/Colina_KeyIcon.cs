@@ -25,7 +25,7 @@ namespace Colina.IGUI
         public Pole RewPole;
         public bool IsAxis;
 
-        private Colina_SystemManager.InputState _lastState;
+        private Colina_SystemManager.InputState? _lastState;
         private Image _image;
         private bool check;
         private float timer;
@@ -33,9 +33,8 @@ namespace Colina.IGUI
         // Use this for initialization
         void Start()
         {
-            // Starting at MouseKeyboard means the sprite is only set once the state changes; with
-            // a keyboard from the start, the image keeps its initial sprite.
-            _lastState = Colina_SystemManager.InputState.MouseKeyboard;
+            // No state is known at first, so the first Update sets the icon for the device in use.
+            _lastState = null;
             _image = gameObject.GetComponent<Image>();
         }
 

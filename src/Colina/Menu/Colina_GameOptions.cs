@@ -1063,23 +1063,23 @@ namespace Colina.Menu
                         Colina_ProfileManager.Instance.CurrentProfileCfg.ResolutionRefreshRate == resolutions[i].refreshRate)
                     {
                         currentResolutionIndex = i;
-                        retVal = resolutions[currentResolutionIndex].width
-                            + "x"
-                            + resolutions[currentResolutionIndex].height
-                            + " "
-                            + resolutions[currentResolutionIndex].refreshRate
-                            + "hz";
 
                         break;
                     }
                 }
 
                 // Whether or not a match was found, the profile is overwritten with the entry at
-                // currentResolutionIndex. An unsupported saved resolution therefore snaps to the
-                // last index used, which starts at zero.
+                // currentResolutionIndex, and the label shows it. An unsupported saved resolution
+                // therefore snaps to the last index used, which starts at zero.
                 Colina_ProfileManager.Instance.CurrentProfileCfg.ResolutionWidth = resolutions[currentResolutionIndex].width;
                 Colina_ProfileManager.Instance.CurrentProfileCfg.ResolutionHeight = resolutions[currentResolutionIndex].height;
                 Colina_ProfileManager.Instance.CurrentProfileCfg.ResolutionRefreshRate = resolutions[currentResolutionIndex].refreshRate;
+                retVal = resolutions[currentResolutionIndex].width
+                    + "x"
+                    + resolutions[currentResolutionIndex].height
+                    + " "
+                    + resolutions[currentResolutionIndex].refreshRate
+                    + "hz";
 
                 ResolutionText.text = retVal;
             }
