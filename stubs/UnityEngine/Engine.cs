@@ -82,14 +82,11 @@ namespace UnityEngine
 
     public static class Resources
     {
-        /// <summary>Live objects of the type, active or not, in an array of that type.</summary>
-        public static Object[] FindObjectsOfTypeAll(Type type)
+        /// <summary>Live objects of the type, active or not.</summary>
+        public static T[] FindObjectsOfTypeAll<T>() where T : Object
         {
             Object.Sweep();
-            Object[] found = Object.all.Where(type.IsInstanceOfType).ToArray();
-            var arr = (Object[])Array.CreateInstance(type, found.Length);
-            Array.Copy(found, arr, found.Length);
-            return arr;
+            return Object.all.OfType<T>().ToArray();
         }
 
         /// <summary>TextAsset from Resources/&lt;path&gt;.json or .txt beside the program, or null.</summary>

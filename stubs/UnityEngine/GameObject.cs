@@ -125,9 +125,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() => Tree(false).OfType<T>().FirstOrDefault();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Tree(includeInactive).OfType<T>().ToArray();
 
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive) =>
-            Tree(includeInactive).Where(type.IsInstanceOfType).ToArray();
-
         List<Component> Tree(bool includeInactive) => !includeInactive && !activeInHierarchy
             ? new List<Component>()
             : Live.Concat(transform.children.ToArray().SelectMany(ch => ch.gameObject.Tree(includeInactive))).ToList();

@@ -454,8 +454,8 @@ namespace Colina.Menu
         {
             // Inactive children are searched as well. A page with no Button would throw on the
             // index below.
-            var components = rootGO.GetComponentsInChildren(typeof(Button), true );
-            Button firstButt = components[0] as Button;
+            var components = rootGO.GetComponentsInChildren<Button>(true);
+            Button firstButt = components[0];
 
             //we reset the event system to ensure we clearly see any selected button
             //after all changes have bend made.
@@ -1844,7 +1844,7 @@ namespace Colina.Menu
             List<Text> texts = new List<Text>();
             // FindObjectsOfTypeAll also returns inactive objects, which lets labels on hidden
             // pages be renamed too.
-            foreach (Text go in Resources.FindObjectsOfTypeAll(typeof(Text)) as Text[])
+            foreach (Text go in Resources.FindObjectsOfTypeAll<Text>())
             {
                 // These hide flags are skipped so that editor-internal or non-saved Text objects
                 // are left out of the rename pass.
