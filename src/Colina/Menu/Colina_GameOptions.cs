@@ -143,8 +143,6 @@ namespace Colina.Menu
             // holds children skips this step and keeps those children.
             if(ResolutionAuxRoot.childCount < 1)
             {
-                var length = resolutions.Length;
-
                 //We +1 because there is a div at the top and bottom auto created in unity
                 //each div is 26 pixels in height.
                 var setH = (resolutions.Length + 1)*52;
@@ -479,10 +477,10 @@ namespace Colina.Menu
             SCGeneral.gameObject.SetActive(true);
 
             //Reset the scrolling to the top of the list when change panels
-            SCGeneral.GetComponent<ScrollRect>().verticalScrollbar = ScrollBar;
+            SCGeneral.verticalScrollbar = ScrollBar;
             ScrollBar.value = 1;
-            m_ScrollRect = SCGeneral.GetComponent<ScrollRect>();
-            m_RectTransform = SCGeneral.gameObject.GetComponent<RectTransform>();
+            m_ScrollRect = SCGeneral;
+            m_RectTransform = SCGeneral.GetComponent<RectTransform>();
 
             
             if (selectButton)
@@ -504,10 +502,10 @@ namespace Colina.Menu
             SCVideo.gameObject.SetActive(true);
 
             //Reset the scrolling to the top of the list when change panels
-            SCVideo.GetComponent<ScrollRect>().verticalScrollbar = ScrollBar;
+            SCVideo.verticalScrollbar = ScrollBar;
             ScrollBar.value = 1;
-            m_ScrollRect = SCVideo.GetComponent<ScrollRect>();
-            m_RectTransform = SCVideo.gameObject.GetComponent<RectTransform>();
+            m_ScrollRect = SCVideo;
+            m_RectTransform = SCVideo.GetComponent<RectTransform>();
             StartCoroutine(selectFirstElementDelay(SCVideo.gameObject));
         }
 
@@ -524,10 +522,10 @@ namespace Colina.Menu
             SCGraphics.gameObject.SetActive(true);
 
             //Reset the scrolling to the top of the list when change panels
-            SCGraphics.GetComponent<ScrollRect>().verticalScrollbar = ScrollBar;
+            SCGraphics.verticalScrollbar = ScrollBar;
             ScrollBar.value = 1;
-            m_ScrollRect = SCGraphics.GetComponent<ScrollRect>();
-            m_RectTransform = SCGraphics.gameObject.GetComponent<RectTransform>();
+            m_ScrollRect = SCGraphics;
+            m_RectTransform = SCGraphics.GetComponent<RectTransform>();
             StartCoroutine(selectFirstElementDelay(SCGraphics.gameObject));
 
             // The texture resolution option is shown only in the A_Menu scene.
@@ -554,10 +552,10 @@ namespace Colina.Menu
             SCControls.gameObject.SetActive(true);
 
             //Reset the scrolling to the top of the list when change panels
-            SCControls.GetComponent<ScrollRect>().verticalScrollbar = ScrollBar;
+            SCControls.verticalScrollbar = ScrollBar;
             ScrollBar.value = 1;
-            m_ScrollRect = SCControls.GetComponent<ScrollRect>();
-            m_RectTransform = SCControls.gameObject.GetComponent<RectTransform>();
+            m_ScrollRect = SCControls;
+            m_RectTransform = SCControls.GetComponent<RectTransform>();
             StartCoroutine(selectFirstElementDelay(SCControls.gameObject));
         }
 
@@ -1543,13 +1541,10 @@ namespace Colina.Menu
                 }
 
                 var newA = BrightnessRef.color;
-                var getA = newA.a;
 
                 // Alpha is Brightness divided by 6; for example, a brightness of 3 gives an alpha
                 // of 0.5. Values above 6 push alpha beyond 1.
-                getA = Colina_ProfileManager.Instance.CurrentProfileCfg.Brightness / 6;
-
-                newA.a = getA;
+                newA.a = Colina_ProfileManager.Instance.CurrentProfileCfg.Brightness / 6;
 
                 BrightnessRef.color = newA;
             }
