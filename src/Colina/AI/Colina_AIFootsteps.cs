@@ -1,4 +1,3 @@
-using Colina.AI;
 using Colina.Player;
 using Colina.System;
 using UnityEngine;
@@ -34,7 +33,7 @@ namespace Colina.AI
         // when the foot collides with the ground, the footsteps are played
         private void OnTriggerEnter(Collider col)
         {
-            if (isInLayerMask(col.gameObject, Colina.Player.Colina_PlayerControl.Instance.PPhysics.WalkableLayer) && lastPlayed <= 0)
+            if (isInLayerMask(col.gameObject, Colina_PlayerControl.Instance.PPhysics.WalkableLayer) && lastPlayed <= 0)
             {
                 FootStrike(col.tag);
                 // At most one step every half second, so a foot that bounces on the ground does
