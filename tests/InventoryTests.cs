@@ -54,7 +54,7 @@ namespace Tests
             Assert.Equal(icon, Get<Image>("Icon_" + n).color);
         }
 
-        /// <summary>Job 5: slots need collected and in-inventory, pages collected; the counter shows only above one.</summary>
+        /// <summary>Slots need collected and in-inventory, pages collected; the counter shows only above one.</summary>
         [Fact]
         public void RefreshShowsWhatIsHeld()
         {
@@ -68,7 +68,7 @@ namespace Tests
             Assert.Equal("Slot_HealthString", Selected);
         }
 
-        /// <summary>Job 6: select and hover show the title and text and highlight; deselect and unhover restore.</summary>
+        /// <summary>Select and hover show the title and text and highlight; deselect and unhover restore.</summary>
         [Fact]
         public void SelectionShowsInfoAndHighlights()
         {
@@ -87,7 +87,7 @@ namespace Tests
             Assert.Equal(3, Sounds("play_sx_ui_item_select"));
         }
 
-        /// <summary>Job 7: a health string heals and closes; at full health it can't be used, and the message goes after 1.5 s.</summary>
+        /// <summary>A health string heals and closes; at full health it can't be used, and the message goes after 1.5 s.</summary>
         [Fact]
         public void HealthStringHeals()
         {
@@ -104,7 +104,7 @@ namespace Tests
             Assert.Null(Usage);
         }
 
-        /// <summary>Job 7: a wrong key gives the can't-use message; the right one unlocks and is used up.</summary>
+        /// <summary>A wrong key gives the can't-use message; the right one unlocks and is used up.</summary>
         [Fact]
         public void OnlyTheDoorsKeyUnlocksIt()
         {
@@ -120,7 +120,7 @@ namespace Tests
             Assert.Equal(new[] { Id.ArtRoomKey }, Profile.InventoryObjects);
         }
 
-        /// <summary>Job 7: the light discs are placed and used, the last solves the puzzle; a book goes on the shelf.</summary>
+        /// <summary>The light discs are placed and used, the last solves the puzzle; a book goes on the shelf.</summary>
         [Fact]
         public void DiscsSolveThePuzzleAndBooksGoOnTheShelf()
         {
@@ -139,7 +139,7 @@ namespace Tests
             Assert.Null(Usage);
         }
 
-        /// <summary>Job 7: a disc the profile can't give is taken back out of the puzzle, with the can't-use message
+        /// <summary>A disc the profile can't give is taken back out of the puzzle, with the can't-use message
         /// (seen where the full painting wall ends the use before the generic try).</summary>
         [Fact]
         public void DiscNotHeldIsRolledBack()
@@ -154,7 +154,7 @@ namespace Tests
             Assert.Empty(Get<Colina_Puzzle>("LightDiscPuzzle").PlacedObjects);
         }
 
-        /// <summary>Job 7: a painting goes on the empty wall; a second one is blocked.</summary>
+        /// <summary>A painting goes on the empty wall; a second one is blocked.</summary>
         [Fact]
         public void OnePaintingOnTheWall()
         {
@@ -170,7 +170,7 @@ namespace Tests
             Assert.Equal(new[] { Id.FlowerPainting3 }, Profile.InventoryObjects);
         }
 
-        /// <summary>Job 7: batteries need the charger on the jack; then each shows a battery model.</summary>
+        /// <summary>Batteries need the charger on the jack; then each shows a battery model.</summary>
         [Fact]
         public void ChargerThenBatteries()
         {
@@ -191,7 +191,7 @@ namespace Tests
             Assert.Equal(CantUse, Usage);
         }
 
-        /// <summary>Job 8: inspect shows the copy and title in ShowItem; a page shows its content; closing returns to the slot.</summary>
+        /// <summary>Inspect shows the copy and title in ShowItem; a page shows its content; closing returns to the slot.</summary>
         [Fact]
         public void InspectAndReadReturnToTheSlot()
         {

@@ -11,7 +11,7 @@ namespace Tests
     {
         static (string, string)[] Steps() => AkSoundEngine.Posted.Where(p => p.Object == "CreatureFoot").ToArray();
 
-        /// <summary>Job 1: wheels turn idle; START drives along the body's forward; FINISH and END put it back.</summary>
+        /// <summary>Wheels turn idle; START drives along the body's forward; FINISH and END put it back.</summary>
         [Fact]
         public void SuvDrivesAndReturns()
         {
@@ -35,7 +35,7 @@ namespace Tests
             Assert.True(body.position == start);
         }
 
-        /// <summary>Job 2: the floor in Playing posts both steps; a wall, ShowItem or the 0.5 s cooldown post none.</summary>
+        /// <summary>The floor in Playing posts both steps; a wall, ShowItem or the 0.5 s cooldown post none.</summary>
         [Fact]
         public void FootstepsOnTheFloorOnly()
         {
@@ -54,7 +54,7 @@ namespace Tests
             Assert.Equal(2, Steps().Length);
         }
 
-        /// <summary>Job 3: shown only while AMULET is held, with the light's position and direction.</summary>
+        /// <summary>Shown only while AMULET is held, with the light's position and direction.</summary>
         [Fact]
         public void RevealTextFollowsTheAmulet()
         {
@@ -72,7 +72,7 @@ namespace Tests
             Assert.False(rend.enabled);
         }
 
-        /// <summary>Job 4: a ChangeImage icon's sprite and key text follow the device both ways.</summary>
+        /// <summary>A ChangeImage icon's sprite and key text follow the device both ways.</summary>
         [Fact]
         public void KeyIconSpriteFollowsTheDevice()
         {
@@ -87,7 +87,7 @@ namespace Tests
             Assert.True(icon.KeyboardText.enabled);
         }
 
-        /// <summary>Issue 8: HideIfJoy and HideIfKeyboard icons hide on their device, from the first frame, and show again on the other.</summary>
+        /// <summary>HideIfJoy and HideIfKeyboard icons hide on their device, from the first frame, and show again on the other.</summary>
         [Fact]
         public void HiddenKeyIconsShowAgain()
         {
